@@ -1,0 +1,7 @@
+namespace AudienceNetwork
+{
+  /// <summary>
+  /// Internal, so only this assembly can use it, unlike the public callbacks.
+  /// </summary>
+  delegate void FBAdViewBridgeExternalCallback(int uniqueId);
+}

@@ -1,0 +1,10 @@
+namespace AudienceNetwork
+{
+  /// <summary>
+  /// Internal, and separate from GoogleMobileAds.Api.NativeAdType despite the same name.
+  /// </summary>
+  internal enum NativeAdType {
+    NativeAd = 0,
+    NativeBannerAd = 1
+  }
+}

@@ -1,0 +1,17 @@
+using GoogleMobileAds.Api;
+using System;
+
+namespace GoogleMobileAds.Common
+{
+    public interface IAdLoaderClient
+    {
+        event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        event EventHandler<CustomNativeEventArgs> OnCustomNativeTemplateAdLoaded;
+
+        /// <summary>
+        /// Returns nothing; results arrive only through the two events above.
+        /// </summary>
+        void LoadAd(AdRequest request);
+    }
+}
