@@ -138,7 +138,7 @@ namespace SydaTia.Game
             var resLoader = ResLoader.Allocate("Fellow");
             if (resLoader != null)
             {
-                m_RookiePrefab = resLoader.LoadSync("Fellow") as Transform;
+                m_RookiePrefab = (resLoader.LoadSync("Fellow") as GameObject).transform;
             }
 
             // Each call places two columns of 10, so each side starts with 20 fellows, the same 20

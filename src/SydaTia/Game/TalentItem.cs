@@ -105,7 +105,7 @@ namespace SydaTia.Game
             // affordable whenever the diamond balance changes.
             m_InteresetEvents = new int[]{
             (int)EventID.OnAddDiamondNum,
-            (int)EventID.OnTalentLevelUp
+            (int)EventID.OnTalentUpgraded
             };
         }
 
@@ -115,7 +115,7 @@ namespace SydaTia.Game
             {
                 RefreshBuyBtn();
             }
-            else if (eventId == (int)EventID.OnTalentLevelUp)
+            else if (eventId == (int)EventID.OnTalentUpgraded)
             {
                 int talentId = (int)param[0];
                 // Only talent 1 reacts to this event, which is the level-up that arrives from

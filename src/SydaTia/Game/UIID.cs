@@ -20,7 +20,7 @@ namespace SydaTia.Game
         TalentPanel,
         ShopPanel,
         TaskPanel,
-        SettingPanle,
+        SettingPanel,
         TipPanel,
         GuideWordsPanel,
         UIClipPanel,
@@ -28,5 +28,6 @@ namespace SydaTia.Game
         TreasureBoxPanel,
         SpeedUpPanel,
         MapPanel,
+        BossBattlePanel,
     }
 }

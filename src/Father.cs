@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Father : MonoBehaviour
+{
+    public virtual void Fun()
+    {
+        print("father");
+    }
+}
