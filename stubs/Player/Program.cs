@@ -155,21 +155,21 @@ public static class Program
         {
             return text.Trim('\'');
         }
+        if (parts.Length == 3)
+        {
+            return new Vector3(float.Parse(parts[0]), float.Parse(parts[1]), float.Parse(parts[2]));
+        }
         if (int.TryParse(text, out int number))
         {
             return number;
         }
-        if (float.TryParse(text, out float real))
+        if (text.Contains('.') && float.TryParse(text, out float real))
         {
             return real;
         }
         if (bool.TryParse(text, out bool flag))
         {
             return flag;
-        }
-        if (parts.Length == 3)
-        {
-            return new Vector3(float.Parse(parts[0]), float.Parse(parts[1]), float.Parse(parts[2]));
         }
         GameObject go = Find(text, o => true);
         return go == null ? text : (object)go.transform;
