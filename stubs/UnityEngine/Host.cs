@@ -104,7 +104,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in s_Objects.ToArray())
             {
-                if (go.transform.m_Parent is null)
+                if (!go.m_Destroyed && go.transform.m_Parent is null)
                 {
                     Object.Destroy(go);
                 }
