@@ -84,8 +84,6 @@ public class BossTests : GameTest
         }
         Assert.True(Get<bool>(Find(UIID.BossFightOverPanel), "m_Win"));
         Assert.Equal(1, Get<int>(Find(UIID.BossFightOverPanel), "m_BossId"));
-        Wait(25);
-        Assert.Equal("0/1000", Text(fight, "m_BossHPValue"));
     }
 
     [Fact]

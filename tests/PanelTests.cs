@@ -22,6 +22,8 @@ public class PanelTests : GameTest
         Assert.Equal("2", Text(items[0], "m_LevelNumText"));
         Assert.Equal("Income +10%", Text(items[0], "m_DescriptionText"));
         Assert.Equal(1 / 9f, Get<Image>(items[0], "m_ProgressBar").fillAmount);
+        GameDataMgr.S.GetTalentData().GetTalentData(1).OnUpgrade();
+        Assert.Equal("3", Text(items[0], "m_LevelNumText"));
 
         Player.AddDiamondNum(-36);
         Assert.False(Get<Button>(items[0], "m_BuyBtn").enabled);
