@@ -72,7 +72,8 @@ namespace UnityEngine
         /// </summary>
         public static void Wait(float seconds)
         {
-            for (int i = 0; i < Math.Round(seconds * 30); i++)
+            long frames = (long)Math.Round(seconds * 30);
+            for (long i = 0; i < frames; i++)
             {
                 RunFrame(1f / 30);
             }

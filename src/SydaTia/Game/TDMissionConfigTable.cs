@@ -18,11 +18,21 @@ namespace SydaTia.Game
             public string title;
             public string description;
             public int reward;
-            public int goal;
+            private int m_Goal;
+
+            public MissionItem(Dictionary<string, string> row)
+            {
+                id = int.Parse(row["id"]);
+                type = Enum.Parse<MissionType>(row["type"]);
+                title = row["title"];
+                description = row["description"];
+                reward = int.Parse(row["reward"]);
+                m_Goal = int.Parse(row["goal"]);
+            }
 
             public int GetGoal()
             {
-                return goal;
+                return m_Goal;
             }
 
             /// <summary>
@@ -31,7 +41,7 @@ namespace SydaTia.Game
             /// </summary>
             public float percent
             {
-                get { return Mathf.Clamp01(GetProgress() / goal); }
+                get { return Mathf.Clamp01(GetProgress() / m_Goal); }
             }
 
             private float GetProgress()
@@ -59,15 +69,7 @@ namespace SydaTia.Game
             }
         }
 
-        private static List<MissionItem> s_Missions = DataTable.Read("Mission.txt").Select(row => new MissionItem
-        {
-            id = int.Parse(row["id"]),
-            type = Enum.Parse<MissionType>(row["type"]),
-            title = row["title"],
-            description = row["description"],
-            reward = int.Parse(row["reward"]),
-            goal = int.Parse(row["goal"]),
-        }).ToList();
+        private static List<MissionItem> s_Missions = DataTable.Read("Mission.txt").Select(row => new MissionItem(row)).ToList();
 
         public static List<MissionItem> missions
         {
