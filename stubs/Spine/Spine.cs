@@ -12,7 +12,6 @@ namespace Spine
     public sealed class TrackEntry
     {
         public Animation Animation { get; internal set; }
-        public bool Loop { get; internal set; }
     }
 
     public sealed class AnimationState
@@ -21,7 +20,7 @@ namespace Spine
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            TrackEntry entry = new TrackEntry { Animation = new Animation { Name = animationName }, Loop = loop };
+            TrackEntry entry = new TrackEntry { Animation = new Animation { Name = animationName } };
             m_Tracks[trackIndex] = entry;
             return entry;
         }
