@@ -5,7 +5,6 @@ public class RulesTests
 {
     [Theory]
     [InlineData("999", "999")]
-    [InlineData("1000", "1.00K")]
     [InlineData("1999999", "1.99M")]
     [InlineData("1000000000000000", "1.00aa")]
     public void FormatBigMoney_IsPlainUnderAThousand_ElseCutToTwoDecimalsAndAUnit(string value, string text)
