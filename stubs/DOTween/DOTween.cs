@@ -3,6 +3,7 @@
 // killed.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -90,7 +91,7 @@ namespace DG.Tweening
                 m_Start = m_Get();
                 if (m_Relative)
                 {
-                    m_End = Lerp(m_Start, m_End, 1, true);
+                    m_End = m_End.Select((by, i) => m_Start[i] + by).ToArray();
                 }
             }
             m_Elapsed += deltaTime;
@@ -116,15 +117,15 @@ namespace DG.Tweening
 
         protected virtual float[] Evaluate(float fraction)
         {
-            return Lerp(m_Start, m_End, fraction, false);
+            return Lerp(m_Start, m_End, fraction);
         }
 
-        private static float[] Lerp(float[] from, float[] to, float fraction, bool add)
+        private static float[] Lerp(float[] from, float[] to, float fraction)
         {
             float[] value = new float[from.Length];
             for (int i = 0; i < value.Length; i++)
             {
-                value[i] = add ? from[i] + to[i] : from[i] + (to[i] - from[i]) * fraction;
+                value[i] = from[i] + (to[i] - from[i]) * fraction;
             }
             return value;
         }
