@@ -114,6 +114,7 @@ public class BossFightOverPanel : AbstractAnimPanel
             m_AdRateText.text = "x" + m_Rate;
             m_RateMoneyText.text = "+" + StringHelper.FormatBigMoney(m_RateMoney);
 
+            m_AdRateBtn.onClick.RemoveAllListeners();
             m_AdRateBtn.onClick.AddListener(delegate ()
             {
                 // If no ad is ready, nothing happens and the panel stays open.
@@ -128,6 +129,7 @@ public class BossFightOverPanel : AbstractAnimPanel
                 }
             });
 
+            m_MoneyBtn.onClick.RemoveAllListeners();
             m_MoneyBtn.onClick.AddListener(delegate ()
             {
                 // Coins are added in the trail effect's callback, not at the moment of the tap.
@@ -147,6 +149,7 @@ public class BossFightOverPanel : AbstractAnimPanel
             m_AdDescribeText.text = "YOU LOSE";
             m_AdText.text = "REVIVE";
 
+            m_AdRetryBtn.onClick.RemoveAllListeners();
             m_AdRetryBtn.onClick.AddListener(delegate ()
             {
                 var rewardResult = AdsMgrExtend.S.AdsIsReadyByName();
@@ -160,6 +163,7 @@ public class BossFightOverPanel : AbstractAnimPanel
                 }
             });
 
+            m_CloseBtn.onClick.RemoveAllListeners();
             m_CloseBtn.onClick.AddListener(delegate ()
             {
                 HideSelfWithAnim();

@@ -39,6 +39,7 @@ public class BossItemView : ItemView
 
     //Boss的cd
     int m_TimerId = -1;
+    int m_CDTimerId = -1;
     int m_CDTime;
 
 
@@ -150,8 +151,9 @@ public class BossItemView : ItemView
                 m_UnlockBtn.GetComponent<Image>().color = Color.gray;
             }
 
-            // Listeners are added each time this method runs, so after several OnBlockUnlocked
-            // events one click runs the handler several times.
+            // This method runs again on each OnBlockUnlocked, so earlier listeners are removed
+            // first and one click runs each handler once.
+            m_UnlockBtn.onClick.RemoveAllListeners();
             m_UnlockBtn.onClick.AddListener(() =>
             {
                 Log.i("Boss fight btn clicked in AB test mode");
@@ -166,6 +168,7 @@ public class BossItemView : ItemView
 
             m_MidleBtn.onClick.RemoveAllListeners();
 
+            m_WatchADBtn.onClick.RemoveAllListeners();
             m_WatchADBtn.onClick.AddListener(() =>
             {
                 if (TSingleton<AdsMgrExtend>.S.AdsIsReadyByName())
@@ -179,6 +182,7 @@ public class BossItemView : ItemView
                 }
             });
 
+            m_FinalUnlockBtn.onClick.RemoveAllListeners();
             m_FinalUnlockBtn.onClick.AddListener(() =>
             {
                 TSingleton<GameDataMgr>.S.GetBossData().RemoveFightBossProgress(m_BossData.bossID);
@@ -188,6 +192,7 @@ public class BossItemView : ItemView
 
             m_MidleBtn.onClick.RemoveAllListeners();
 
+            m_DiamondUnlockBtn.onClick.RemoveAllListeners();
             m_DiamondUnlockBtn.onClick.AddListener(() =>
             {
                 if (TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetDiamondNum() >= m_UnlockNeedDiamondCount)
@@ -271,9 +276,9 @@ public class BossItemView : ItemView
             // second, so an ad always finishes a short fight.
             if (m_ProgressLeftTime > m_MinTime)
             {
-                // This only changes the stored length; the running timer still counts against its
-                // old end until SetFightProgress restarts it.
+                // The timer restarts on the halved length, so it ends that many seconds from now.
                 m_ProgressTime = m_ProgressLeftTime / 2;
+                SetFightProgress();
             }
             else
             {
@@ -475,9 +480,12 @@ public class BossItemView : ItemView
 
         TSingleton<GameDataMgr>.S.GetBossData().SetFightBossCD(m_BossData.bossID, m_CDTime);
 
-        // Unlike SetFightProgress, an existing timer is not cancelled first, so a running fight
-        // timer id would be overwritten.
-        m_TimerId = TMonoSingleton<Timer>.S.Post2Really(i =>
+        // The cooldown has its own timer id, so it and a fight timer never cancel each other.
+        if (m_CDTimerId != -1)
+        {
+            TMonoSingleton<Timer>.S.Cancel(m_CDTimerId);
+        }
+        m_CDTimerId = TMonoSingleton<Timer>.S.Post2Really(i =>
         {
             m_CountDownText.text = (m_CDTime - i).ToString();
 
@@ -491,8 +499,8 @@ public class BossItemView : ItemView
                 // After a cooldown ends the next one falls back to 3 seconds, the same default
                 // CalcuateCDTime uses when no saved cooldown exists.
                 m_CDTime = 3;
-                TMonoSingleton<Timer>.S.Cancel(m_TimerId);
-                m_TimerId = -1;
+                TMonoSingleton<Timer>.S.Cancel(m_CDTimerId);
+                m_CDTimerId = -1;
 
                 TSingleton<GameDataMgr>.S.GetBossData().RemoveFightBossCD(m_BossData.bossID);
             }

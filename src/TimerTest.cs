@@ -18,8 +18,11 @@ public class TimerTest : MonoBehaviour {
         }
         if (Input.GetKeyDown(KeyCode.Alpha0))
         {
-            // Press A first, because customTimer stays null until then.
-            customTimer.UpdateSeconds(2);
+            // Before A is pressed there is no timer to update.
+            if (customTimer != null)
+            {
+                customTimer.UpdateSeconds(2);
+            }
         }
     }
 }

@@ -15,6 +15,8 @@ public class BossTests : GameTest
         BossItemView boss = Boss(1);
         Assert.Equal("500", Text(boss, "m_UnlockText"));
         Assert.Equal("01:00:00", Text(boss, "m_UnlockBtnTotalTimeText"));
+        EventSystem.S.Send(EventID.OnBlockUnlocked);
+        EventSystem.S.Send(EventID.OnBlockUnlocked);
         Click(boss, "m_UnlockBtn");
         Assert.Equal("500", Player.GetCoinNum().ToString());
         Wait(2);
@@ -57,7 +59,7 @@ public class BossTests : GameTest
         Assert.Equal("14", Text(boss, "m_DiamondUnlockText"));
         Assert.Equal("-00:30:00", Text(boss, "m_WatchADBtnText"));
         Wait(1);
-        Assert.Equal(1799 - 3, Bosses.GetProgressTime(1));
+        Assert.Equal(1799 - 1, Bosses.GetProgressTime(1));
 
         Click(boss, "m_WatchADBtn");
         Wait(1);
@@ -100,6 +102,7 @@ public class BossTests : GameTest
         Assert.InRange(Get<Image>(fight, "m_TimerImage").fillAmount, 0.5f, 0.99f);
         EventSystem.S.Send(EventID.OnBossFightOverPanelClosed, 1, false);
         Assert.Null(Find(UIID.BossFightPanel));
+        Assert.Empty(Get<List<IInputObserver>>(InputMgr.S, "m_Observers"));
     }
 
     [Fact]
@@ -130,6 +133,7 @@ public class BossTests : GameTest
         Assert.Null(Find(UIID.BossFightPanel));
         Assert.True(Bosses.IsBossKilled(1));
 
+        TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.BossFightOverPanel, null, true, 1);
         result = TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.BossFightOverPanel, null, true, 1);
         Click(result, "m_MoneyBtn");
         Wait(1);
@@ -180,8 +184,11 @@ public class BossTests : GameTest
         BossBattlePanel battle = Open<BossBattlePanel>(UIID.BossBattlePanel, 1);
         Wait(1.1f);
         Choose(battle, Get<Turntable>(battle, "m_Turntabele"), false);
+        float timeLeft = Get<Image>(battle, "m_TimerImage").fillAmount;
+        Assert.False(Get<Button>(battle, "m_ChooseButton").interactable);
         Wait(3);
         Assert.Equal("70", Text(battle, "m_UserHp"));
+        Assert.Equal(timeLeft, Get<Image>(battle, "m_TimerImage").fillAmount);
         Wait(10);
         Assert.Null(Find(UIID.BossBattlePanel));
         Assert.Equal("1000", Text(battle, "m_BossHp"));

@@ -22,8 +22,11 @@ public class PartsTests : GameTest
         Assert.Equal(0, text.color.a);
         Assert.Same(popUp, UILoader.S.SpawnCoinReward());
 
+        Assert.True(UILoader.S.SpawnWineObj().activeSelf);
+
         GameObject wine = null;
-        string log = Log(() => wine = UILoader.S.SpawnWineObj());
+        string log = null;
+        Restart(() => log = Log(() => wine = UILoader.S.SpawnWineObj()));
         Assert.Null(wine);
         Assert.Contains("[E] SpawnCoinReward, wine obj is null", log);
     }
@@ -88,6 +91,8 @@ public class PartsTests : GameTest
         Frame();
         Assert.Equal(0.5f, scroll.s.verticalNormalizedPosition);
         new GameObject("timer").AddComponent<TimerTest>();
+        Host.PressKey(KeyCode.Alpha0);
+        Frame();
         Host.PressKey(KeyCode.A);
         Frame();
         Assert.Equal(0, scroll.s.verticalNormalizedPosition);
@@ -102,9 +107,13 @@ public class PartsTests : GameTest
         Assert.Contains("CustomTimer: 0 s left", log);
         Assert.DoesNotContain("CustomTimer: 3 s left", log);
 
+        new GameObject("shader").AddComponent<ShaderLoadTest>();
+        Frame();
         ShaderLoadTest shader = new GameObject("shader").AddComponent<ShaderLoadTest>();
         Frame();
-        Assert.Equal("mask(Clone)", shader.GetComponentsInChildren<Image>().Single().name);
-        Assert.Equal("UI/UIClipImage", ((GameObject)Resources.Load("mask")).GetComponent<Image>().material.shader.name);
+        Image mask = shader.GetComponentsInChildren<Image>().Single();
+        Assert.Equal("mask(Clone)", mask.name);
+        Assert.Equal("UI/UIClipImage", mask.material.shader.name);
+        Assert.Null(((GameObject)Resources.Load("mask")).GetComponent<Image>().material);
     }
 }

@@ -77,6 +77,7 @@ public class RewardTests : GameTest
     public void Telephone_UnderTheTutorialTest_OffersPlainCashOrFourTimesItByAd()
     {
         Restart(() => RemoteConfigMgr.S.SetValue("tutorial_change", "1"));
+        Open<TelephonePanel>(UIID.TelephonePanel);
         TelephonePanel call = Open<TelephonePanel>(UIID.TelephonePanel);
         Assert.True(Get<UnityEngine.Transform>(call, "m_ABTestBtnObj").gameObject.activeSelf);
         Assert.Equal("+300", Text(call, "m_GetCashText"));
@@ -85,7 +86,9 @@ public class RewardTests : GameTest
         Wait(1);
         Assert.Equal("1300", Player.GetCoinNum().ToString());
         Assert.Equal(0, GameDataMgr.S.GetMissionData().answeredCallCount);
+        Assert.Null(Find(UIID.TelephonePanel));
 
+        call = Open<TelephonePanel>(UIID.TelephonePanel);
         Click(call, "m_ADGetMoneyBtn");
         Wait(1);
         Assert.Equal("2500", Player.GetCoinNum().ToString());

@@ -89,9 +89,24 @@ namespace UnityEngine
 
     public sealed class AssetBundle : Object
     {
+        private static HashSet<string> s_LoadedPaths = new HashSet<string>();
+
+        static AssetBundle()
+        {
+            Host.onReset += () => s_LoadedPaths.Clear();
+        }
+
+        /// <summary>
+        /// Null while a bundle from that file is still loaded, as in Unity.
+        /// </summary>
         public static AssetBundle LoadFromFile(string path)
         {
-            return new AssetBundle { name = path };
+            return s_LoadedPaths.Add(path) ? new AssetBundle { name = path } : null;
+        }
+
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            s_LoadedPaths.Remove(name);
         }
 
         public Object LoadAsset(string name)

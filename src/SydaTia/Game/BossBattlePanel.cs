@@ -145,6 +145,10 @@ namespace SydaTia.Game
             // used as the scale in the damage handlers.
             ArrangeUserRookie(10);
             ArrangeBossRookie(10);
+            if (resLoader != null)
+            {
+                resLoader.Recycle2Cache();
+            }
 
             // The wheel starts spinning and the timer runs only after the choose panel has slid
             // into place (1 s).
@@ -332,6 +336,10 @@ namespace SydaTia.Game
         private void StartBattleProcess()
         {
             HideChooseRoot();
+            // The choice phase is over: the wheel timer and the choose button cannot start a
+            // second battle.
+            m_TimerImage.DOKill();
+            m_ChooseButton.interactable = false;
             // The boss side always gets exactly one attack per turn.
             m_UserRoot.atkCount = m_AtKCount;
             m_BossRoot.atkCount = 1;

@@ -152,6 +152,7 @@ namespace SydaTia.Game
         protected override void OnClose()
         {
             base.OnClose();
+            InputMgr.S.RemoveTouchObserver(this);
 
             // Iterates backwards because items are removed while looping. Bullets are children of
             // this panel and are destroyed on close.

@@ -28,6 +28,11 @@ namespace SydaTia.Game
             }
         }
 
+        public void RemoveTouchObserver(IInputObserver observer)
+        {
+            m_Observers.Remove(observer);
+        }
+
         private void OnDestroy()
         {
             EasyTouch.On_TouchStart -= OnTouchStart;

@@ -123,6 +123,9 @@ namespace SydaTia.Game
                 if (m_TalentId == talentId && m_TalentId == 1)
                 {
                     RefreshLevelText();
+                    m_DescriptionText.text = string.Format(TDLanguageTable.Get(m_TalentItemConfigData.description),
+                    (m_TalentItemConfigData.skillValue * (m_TalentSaveData.level + 1)));
+                    RefreshBuyBtn();
                     RefreshProgressBar();
                 }
             }

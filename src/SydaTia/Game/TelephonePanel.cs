@@ -133,12 +133,15 @@ namespace SydaTia.Game
                 // The ad button offers four times the plain amount, which is twice the
                 // single-button cash reward.
                 m_AdGetCashText.text ="+"+ StringHelper.FormatBigMoney(totalCoin*4);
-                // These listeners are added on every open, and OnUIInit is not shown removing
-                // them.
+                // These listeners are added on every open, so those of an earlier open are removed
+                // first.
+                m_GetCashBtn.onClick.RemoveAllListeners();
                 m_GetCashBtn.onClick.AddListener(() =>
                 {
                     TMonoSingleton<EffectMgr>.S.ShowRewardTrailEffect("MoneyEffect", transform.position, TMonoSingleton<EffectMgr>.S.moneyPos, () => { TSingleton<GameDataMgr>.S.GetPlayerInfoData().AddCoinNum(totalCoin); });
+                    HideSelfWithAnim();
                 });
+                m_ADGetMoneyBtn.onClick.RemoveAllListeners();
                 m_ADGetMoneyBtn.onClick.AddListener(() =>
                 {
                     TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("ClickAD", "TelephonePanel");

@@ -25,6 +25,7 @@ namespace SydaTia.Game
         {
             TMonoSingleton<GameObjectPoolMgr>.S.AddPool("CoinRewardEffect", m_UIResLoader.LoadSync("CoinRewardEffect") as GameObject, 100, 20);
             TMonoSingleton<GameObjectPoolMgr>.S.AddPool("TobaccoObj", m_UIResLoader.LoadSync("TobaccoObj") as GameObject, 2, 1);
+            TMonoSingleton<GameObjectPoolMgr>.S.AddPool("WineObj", m_UIResLoader.LoadSync("WineObj") as GameObject, 2, 1);
             TMonoSingleton<GameObjectPoolMgr>.S.AddPool("AddGansterEffect", m_UIResLoader.LoadSync("AddGansterEffect") as GameObject, 5, 1);
         }
 
