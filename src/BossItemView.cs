@@ -74,7 +74,7 @@ public class BossItemView : ItemView
 
         TSingleton<SpriteLoader>.S.ResetImageSprite(m_BossData.bossIcon, m_BossHeadIcon);
 
-        CalcuateCDTime();
+        CalculateCDTime();
 
         TryShowBtn();
 
@@ -296,7 +296,7 @@ public class BossItemView : ItemView
         }
     }
 
-    void CalcuateCDTime()
+    void CalculateCDTime()
     {
         int cdTime = TSingleton<GameDataMgr>.S.GetBossData().GetCDTime(m_BossData.bossID);
         if (cdTime > 0)
@@ -497,7 +497,7 @@ public class BossItemView : ItemView
 
                 m_MidleBtn.interactable = true;
                 // After a cooldown ends the next one falls back to 3 seconds, the same default
-                // CalcuateCDTime uses when no saved cooldown exists.
+                // CalculateCDTime uses when no saved cooldown exists.
                 m_CDTime = 3;
                 TMonoSingleton<Timer>.S.Cancel(m_CDTimerId);
                 m_CDTimerId = -1;

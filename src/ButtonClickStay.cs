@@ -27,7 +27,7 @@ public class ButtonClickStay : MonoBehaviour, IPointerUpHandler, IPointerDownHan
             {
                 StopCoroutine(routine);
             }
-            routine = StartCoroutine(Test());            
+            routine = StartCoroutine(RepeatClick());            
         }
     }
 
@@ -46,7 +46,7 @@ public class ButtonClickStay : MonoBehaviour, IPointerUpHandler, IPointerDownHan
         btn = GetComponent<Button>();    
     }
     
-    IEnumerator Test()
+    IEnumerator RepeatClick()
     {
         // The loop ends on release or as soon as the button stops being interactable.
         while (click && btn.interactable)

@@ -98,14 +98,14 @@ namespace SydaTia.Game
         [SerializeField]
         private Text m_AtkCountText;
 
-        private Vector3 m_FilpScale = new Vector3(-1, 1, 1);
+        private Vector3 m_FlipScale = new Vector3(-1, 1, 1);
         private Vector3 m_NormalScale = new Vector3(1, 1, 1);
 
         /// <summary>
         /// Player attacks collected on the wheel. It starts at 0 on each open, so a player who
         /// collects none skips every turn and only the boss attacks.
         /// </summary>
-        private int m_AtKCount;
+        private int m_AtkCount;
 
         private int m_CurrentBossHP;
 
@@ -169,7 +169,7 @@ namespace SydaTia.Game
             m_BossHpImage.fillAmount = 1;
             m_MaxUserHP = m_CurrentUserHP = TDLevelConfigTable.GetCurrentPlayerHp();
             m_MaxBossHP = m_CurrentBossHP = m_BossConfig.hp;
-            m_AtKCount = 0;
+            m_AtkCount = 0;
         }
 
         private void InitUI()
@@ -288,14 +288,14 @@ namespace SydaTia.Game
             }
             if (isUser)
             {
-                UserFellow UserFellow = rookieObj.AddComponent<UserFellow>();
-                UserFellow.Init();
-                UserFellow.SetSkin("man_2");
-                UserFellow.transform.SetParent(m_UserRoot.transform);
-                UserFellow.transform.localPosition = pos;
+                UserFellow userFellow = rookieObj.AddComponent<UserFellow>();
+                userFellow.Init();
+                userFellow.SetSkin("man_2");
+                userFellow.transform.SetParent(m_UserRoot.transform);
+                userFellow.transform.localPosition = pos;
                 // User fellows are mirrored on X so the two crowds face each other.
-                UserFellow.transform.localScale = m_FilpScale;
-                m_UserFellowList.Add(UserFellow);
+                userFellow.transform.localScale = m_FlipScale;
+                m_UserFellowList.Add(userFellow);
             }
             else
             {
@@ -323,7 +323,7 @@ namespace SydaTia.Game
         {
             if (isBullet)
             {
-                m_AtKCount++;
+                m_AtkCount++;
                 UpdateAtkCountView();
             }
             else
@@ -341,7 +341,7 @@ namespace SydaTia.Game
             m_TimerImage.DOKill();
             m_ChooseButton.interactable = false;
             // The boss side always gets exactly one attack per turn.
-            m_UserRoot.atkCount = m_AtKCount;
+            m_UserRoot.atkCount = m_AtkCount;
             m_BossRoot.atkCount = 1;
             DoBattleProcess(m_UserRoot, m_BossRoot);
         }
@@ -353,7 +353,7 @@ namespace SydaTia.Game
 
         private void UpdateAtkCountView()
         {
-            m_AtkCountText.text = m_AtKCount.ToString();
+            m_AtkCountText.text = m_AtkCount.ToString();
         }
 
         /// <summary>
@@ -386,7 +386,7 @@ namespace SydaTia.Game
                         }
                         else
                         {
-                            IsBossBattleOver();
+                            OnBossBattleOver();
                         }
                     });
                 });
@@ -397,17 +397,17 @@ namespace SydaTia.Game
         {
             if (m_CurrentUserHP > 0)
             {
-                // DieCount is the number of fellows to leave standing, scaled from remaining HP to
+                // aliveCount is the number of fellows to leave standing, scaled from remaining HP to
                 // 20. E.g. 45 of 100 HP gives 9, so with 20 left, 11 are removed at random.
-                int DieCount = (int)((float)m_CurrentUserHP / (float)TDLevelConfigTable.GetCurrentPlayerHp() * 20);
+                int aliveCount = (int)((float)m_CurrentUserHP / (float)TDLevelConfigTable.GetCurrentPlayerHp() * 20);
 
-                int waitClear = m_UserFellowList.Count - DieCount;
+                int waitClear = m_UserFellowList.Count - aliveCount;
 
                 waitClear = Mathf.Min(waitClear, m_UserFellowList.Count);
 
                 // While HP is above 0 but rounds down to 0 standing, one fellow is kept so the
                 // crowd does not vanish before the fight is lost.
-                if (DieCount == 0)
+                if (aliveCount == 0)
                 {
                     waitClear -= 1;
                 }
@@ -435,13 +435,13 @@ namespace SydaTia.Game
             if (m_CurrentBossHP > 0)
             {
                 // Same scaling as the user side, measured against the boss's configured max HP.
-                int DieCount = (int)((float)m_CurrentBossHP / (float)m_BossConfig.hp * 20);
+                int aliveCount = (int)((float)m_CurrentBossHP / (float)m_BossConfig.hp * 20);
 
-                int waitClear = m_BossFellowList.Count - DieCount;
+                int waitClear = m_BossFellowList.Count - aliveCount;
 
                 waitClear = Mathf.Min(waitClear, m_BossFellowList.Count);
 
-                if (DieCount == 0)
+                if (aliveCount == 0)
                 {
                     waitClear -= 1;
                 }
@@ -482,7 +482,7 @@ namespace SydaTia.Game
             }
         }
 
-        private void IsBossBattleOver()
+        private void OnBossBattleOver()
         {
             CloseSelfPanel();
         }

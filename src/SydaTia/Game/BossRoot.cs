@@ -11,7 +11,7 @@ namespace SydaTia.Game
     public class BossRoot : RootBase
     {
         /// <summary>
-        /// Calls back after m_AtkCount hits at m_AtkDurnation each, e.g. 1 hit takes 0.5 s. Each
+        /// Calls back after m_AtkCount hits at m_AtkDuration each, e.g. 1 hit takes 0.5 s. Each
         /// OnBossAtkComplete makes the panel deduct one boss attack from the user's HP.
         /// </summary>
         public override void DoAtkProcess(System.Action callback)
@@ -27,12 +27,12 @@ namespace SydaTia.Game
             TMonoSingleton<Timer>.S.Post2Scale(v =>
             {
                 callback.Invoke();
-            }, m_AtkCount * m_AtkDurnation, 1);
+            }, m_AtkCount * m_AtkDuration, 1);
 
             TMonoSingleton<Timer>.S.Post2Scale(v =>
             {
                 TSingleton<EventSystem>.S.Send(EventID.OnBossAtkComplete);
-            }, m_AtkDurnation, m_AtkCount);
+            }, m_AtkDuration, m_AtkCount);
         }
 
         public override void ApplyDamage(int damage)

@@ -31,7 +31,7 @@ namespace SydaTia.Game
         /// <summary>
         /// Seconds per hit.
         /// </summary>
-        protected float m_AtkDurnation = 0.5f;
+        protected float m_AtkDuration = 0.5f;
 
 
         public virtual void ApplyDamage(int damage)

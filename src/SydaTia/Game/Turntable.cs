@@ -43,21 +43,21 @@ namespace SydaTia.Game
             int angle = (int)transform.eulerAngles.z;
             // Maps the angle to a 45° sector, then to a slot, reversing the order within each
             // half: 100° is sector 2, slot 1; 200° is sector 4, slot 7.
-            int transcoding = angle / 45 % 8;
-            if (transcoding >= 4)
+            int slotIndex = angle / 45 % 8;
+            if (slotIndex >= 4)
             {
-                transcoding = 11 - transcoding;
+                slotIndex = 11 - slotIndex;
             }
             else
             {
-                transcoding = 3 - transcoding;
+                slotIndex = 3 - slotIndex;
             }
-            if (m_ItemTableList[transcoding] == true)
+            if (m_ItemTableList[slotIndex] == true)
             {
                 // A bullet that is hit becomes an empty slot, and once all are used the wheel
                 // refills.
-                m_ItemTableList[transcoding] = false;
-                m_ItemList[transcoding].UpdateView(false);
+                m_ItemTableList[slotIndex] = false;
+                m_ItemList[slotIndex].UpdateView(false);
 
                 if (CheckAllFinish())
                 {
@@ -115,10 +115,10 @@ namespace SydaTia.Game
             }
             
             //安排子弹
-            int[] sequeceResult = GetRandomSequence(8, m_InitBulletCount);
-            for (int i = 0; i < sequeceResult.Length; i++)
+            int[] sequenceResult = GetRandomSequence(8, m_InitBulletCount);
+            for (int i = 0; i < sequenceResult.Length; i++)
             {
-                m_ItemTableList[sequeceResult[i]] = true;
+                m_ItemTableList[sequenceResult[i]] = true;
             }
 
             for (int i = m_ItemList.Count - 1; i >= 0; i--)

@@ -32,18 +32,18 @@ namespace SydaTia.Game
         /// </summary>
         public static void CenterTextWithText(Text textOne, Text textTwo, float offset)
         {
-            float textWidth = textOne.preferredWidth;
-            float imgWidth = textTwo.preferredWidth;
-            float totalWidth = textWidth + imgWidth + offset;
+            float textOneWidth = textOne.preferredWidth;
+            float textTwoWidth = textTwo.preferredWidth;
+            float totalWidth = textOneWidth + textTwoWidth + offset;
             float beginToCenterOffset = -totalWidth * 0.5f;
 
-            var imgPos = textOne.transform.localPosition;
-            imgPos.x = beginToCenterOffset + textWidth * 0.5f;
-            textOne.transform.localPosition = imgPos;
+            var textOnePos = textOne.transform.localPosition;
+            textOnePos.x = beginToCenterOffset + textOneWidth * 0.5f;
+            textOne.transform.localPosition = textOnePos;
 
-            var textPos = textTwo.transform.localPosition;
-            textPos.x = beginToCenterOffset + textWidth + offset;
-            textTwo.transform.localPosition = textPos;
+            var textTwoPos = textTwo.transform.localPosition;
+            textTwoPos.x = beginToCenterOffset + textOneWidth + offset;
+            textTwo.transform.localPosition = textTwoPos;
         }
 	}
 }

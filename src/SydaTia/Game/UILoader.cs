@@ -38,7 +38,7 @@ namespace SydaTia.Game
             }
             return go;
         }
-        public GameObject SpawnToboccoObj()
+        public GameObject SpawnTobaccoObj()
         {
             GameObject go = TMonoSingleton<GameObjectPoolMgr>.S.Allocate("TobaccoObj");
             if (go == null)

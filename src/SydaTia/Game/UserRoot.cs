@@ -21,11 +21,11 @@ namespace SydaTia.Game
             TSingleton<EventSystem>.S.Send(EventID.OnUserFellowAtk, m_AtkCount);
             // The turn ends after m_AtkCount × 0.5 s, e.g. 4 attacks take 2 s. Each
             // OnUserAtkComplete deducts one player attack from the boss HP.
-            this.CallWithDelay(callback, m_AtkDurnation * m_AtkCount);
+            this.CallWithDelay(callback, m_AtkDuration * m_AtkCount);
             TMonoSingleton<Timer>.S.Post2Scale(v =>
             {
                 TSingleton<EventSystem>.S.Send(EventID.OnUserAtkComplete);
-            }, m_AtkDurnation, m_AtkCount);
+            }, m_AtkDuration, m_AtkCount);
             Log.i("user atk");
         }
 
