@@ -118,8 +118,7 @@ public class BossFightOverPanel : AbstractAnimPanel
             m_AdRateBtn.onClick.AddListener(delegate ()
             {
                 // If no ad is ready, nothing happens and the panel stays open.
-                var rewardResult = AdsMgrExtend.S.AdsIsReadyByName();
-                if (rewardResult)
+                if (AdsMgrExtend.S.AdsIsReadyByName())
                 {
                     AdDisplayer.Builder()
                         .SetForceShow(true)
@@ -152,8 +151,7 @@ public class BossFightOverPanel : AbstractAnimPanel
             m_AdRetryBtn.onClick.RemoveAllListeners();
             m_AdRetryBtn.onClick.AddListener(delegate ()
             {
-                var rewardResult = AdsMgrExtend.S.AdsIsReadyByName();
-                if (rewardResult)
+                if (AdsMgrExtend.S.AdsIsReadyByName())
                 {
                     AdDisplayer.Builder()
                         .SetForceShow(true)

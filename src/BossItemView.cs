@@ -461,10 +461,9 @@ public class BossItemView : ItemView
 
     void SetUnlockProgress(int i)
     {
-        float target = 0;
         // Fill counts time already skipped as done: with 3600 s configured and a 1800 s fight,
         // tick 900 gives (3600-1800+900)/3600 = 0.75.
-        target = (float) (m_ProgressInitTime - m_ProgressTime + i) / m_ProgressInitTime;
+        float target = (float) (m_ProgressInitTime - m_ProgressTime + i) / m_ProgressInitTime;
         target = Mathf.Clamp01(target);
 
         m_FightBossProgressImage.fillAmount = target;

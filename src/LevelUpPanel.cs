@@ -68,7 +68,7 @@ public class LevelUpPanel : AbstractAnimPanel
         BigInteger moneyIncreaseSpeed = TSingleton<GameDataMgr>.S.GetBlockData().GetTotalCoinIncreaseSpeed();
         int levelUpReward = TDLevelConfigTable.GetPlayerLevelUpReward(GameDataMgr.S.GetPlayerInfoData().level);
         // E.g. speed 200 and reward 5 give 1000 coins, or 4000 with a x4 multiplier.
-        m_MoneyNum = moneyIncreaseSpeed * (BigInteger)levelUpReward;
+        m_MoneyNum = moneyIncreaseSpeed * levelUpReward;
         // Integer Random.Range excludes the top value, so the multiplier is 3 to 8.
         m_MoneyScale = UnityEngine.Random.Range(3, 9);
 
@@ -117,7 +117,7 @@ public class LevelUpPanel : AbstractAnimPanel
         m_MoneyText.text = m_MoneyNum.FormatBigMoney();
         m_GetMoneyText.text = "+" + m_MoneyNum.FormatBigMoney();
         m_RateText.text = "x" + m_MoneyScale;
-        m_RateMoneyText.text = "+" + (m_MoneyNum * (BigInteger)m_MoneyScale).FormatBigMoney();
+        m_RateMoneyText.text = "+" + (m_MoneyNum * m_MoneyScale).FormatBigMoney();
         m_MoneyCountText.text = "+" + m_MoneyNum.FormatBigMoney();
     }
 
@@ -140,7 +140,7 @@ public class LevelUpPanel : AbstractAnimPanel
         TMonoSingleton<EffectMgr>.S.ShowRewardTrailEffect("MoneyEffect", transform.position,
             TMonoSingleton<EffectMgr>.S.moneyPos, () =>
             {
-                GameDataMgr.S.GetPlayerInfoData().AddCoinNum((BigInteger)m_GetMoneyScale * m_MoneyNum);
+                GameDataMgr.S.GetPlayerInfoData().AddCoinNum(m_GetMoneyScale * m_MoneyNum);
                 Log.i("money effect");
             });
     }

@@ -88,7 +88,7 @@ public class TreasureBoxPanel : AbstractAnimPanel
         base.OnPanelOpen(args);
         TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("ABTest_event1");
         // True on levels 4, 8, 12 and so on, and also on level 0.
-        m_IsBigTreasureBox = TSingleton<GameDataMgr>.S.GetPlayerInfoData().level % 4 == 0 ? true : false;
+        m_IsBigTreasureBox = TSingleton<GameDataMgr>.S.GetPlayerInfoData().level % 4 == 0;
 
         OpenDependPanel(EngineUI.MaskPanel);
         if (m_IsBigTreasureBox)

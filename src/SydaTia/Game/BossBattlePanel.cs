@@ -99,7 +99,7 @@ namespace SydaTia.Game
         private Text m_AtkCountText;
 
         private Vector3 m_FlipScale = new Vector3(-1, 1, 1);
-        private Vector3 m_NormalScale = new Vector3(1, 1, 1);
+        private Vector3 m_NormalScale = Vector3.one;
 
         /// <summary>
         /// Player attacks collected on the wheel. It starts at 0 on each open, so a player who
@@ -307,8 +307,6 @@ namespace SydaTia.Game
                 bossFellow.transform.localScale = m_NormalScale;
                 m_BossFellowList.Add(bossFellow);
             }
-            return;
-
         }
 
         private void DoTurntableRotate()
@@ -399,7 +397,7 @@ namespace SydaTia.Game
             {
                 // aliveCount is the number of fellows to leave standing, scaled from remaining HP to
                 // 20. E.g. 45 of 100 HP gives 9, so with 20 left, 11 are removed at random.
-                int aliveCount = (int)((float)m_CurrentUserHP / (float)TDLevelConfigTable.GetCurrentPlayerHp() * 20);
+                int aliveCount = (int)((float)m_CurrentUserHP / TDLevelConfigTable.GetCurrentPlayerHp() * 20);
 
                 int waitClear = m_UserFellowList.Count - aliveCount;
 
@@ -435,7 +433,7 @@ namespace SydaTia.Game
             if (m_CurrentBossHP > 0)
             {
                 // Same scaling as the user side, measured against the boss's configured max HP.
-                int aliveCount = (int)((float)m_CurrentBossHP / (float)m_BossConfig.hp * 20);
+                int aliveCount = (int)((float)m_CurrentBossHP / m_BossConfig.hp * 20);
 
                 int waitClear = m_BossFellowList.Count - aliveCount;
 

@@ -253,7 +253,7 @@ namespace SydaTia.Game
             }
 
             // Example: 750 HP left of 1000 gives a fill of 0.75.
-            m_HpImage.fillAmount = (float)m_BossHp / (float)m_BossTotalHp;
+            m_HpImage.fillAmount = (float)m_BossHp / m_BossTotalHp;
 
             RefreshHpValue();
             Vector3 pos = GetBulletPos();
@@ -302,7 +302,7 @@ namespace SydaTia.Game
             // position are set again in this panel's space.
             bulletObj.transform.parent = transform;
             RectTransform bulletTf = bulletObj.GetComponent<RectTransform>();
-            bulletTf.localScale = new Vector3(1, 1, 1);
+            bulletTf.localScale = Vector3.one;
             bulletTf.localEulerAngles = Vector3.zero;
 
             bulletTf.anchoredPosition3D = pos;

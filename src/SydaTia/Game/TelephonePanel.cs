@@ -99,10 +99,9 @@ namespace SydaTia.Game
                 TSingleton<EventSystem>.S.Send(EventID.OnTelephonePanelOpen);
             }
 
-            int type = 1;
             // Range with int arguments excludes the upper bound, so only InstantCash (1) and
             // InstantDiamond (2) are ever rolled.
-            type = UnityEngine.Random.Range(1, 3);
+            int type = UnityEngine.Random.Range(1, 3);
 
             // anim is 0 or 1; a value of 1 with InstantCash shows the two-button cash layout.
             int anim = UnityEngine.Random.Range(0, 2);
@@ -118,8 +117,7 @@ namespace SydaTia.Game
             int value = TDTelephoneConfigTable.GetValue((int)m_RewardType);
             m_RewardNum = value;
             SetRewardValueText();
-            string str = GetContentByType();
-            m_ContentText.text = str;
+            m_ContentText.text = GetContentByType();
             LoadRewardIcon();
             if (m_RewardType == RewardType.InstantCash && anim>0)
             {

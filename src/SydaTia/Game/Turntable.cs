@@ -52,7 +52,7 @@ namespace SydaTia.Game
             {
                 slotIndex = 3 - slotIndex;
             }
-            if (m_ItemTableList[slotIndex] == true)
+            if (m_ItemTableList[slotIndex])
             {
                 // A bullet that is hit becomes an empty slot, and once all are used the wheel
                 // refills.
